@@ -1,0 +1,9 @@
+namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Handlers
+{
+    /// <summary>
+    /// Has no members and is internal to this assembly.
+    /// </summary>
+    class NamespaceDoc
+    {
+    }
+}

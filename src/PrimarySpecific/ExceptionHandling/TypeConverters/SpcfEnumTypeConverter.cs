@@ -1,0 +1,22 @@
+using System;
+
+namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.TypeConverters
+{
+   public class SpcfEnumTypeConverter : ISpcfTypeConverter
+   {
+      public SpcfEnumTypeConverter()
+      {}
+
+      public object TryConvertFrom(Type sourceType, string sourceValue)
+      {
+         if (sourceType.IsEnum == false)
+         {
+            return null;
+         }
+
+         // Matching is case-insensitive. An unknown name throws ArgumentException, which
+         // ConvertStringTo does not catch.
+         return Enum.Parse(sourceType, sourceValue, true);
+      }
+   }
+}
