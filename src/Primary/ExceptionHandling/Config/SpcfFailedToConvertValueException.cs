@@ -1,6 +1,5 @@
 using System;
 
-using Intuit.Jalrato.Foundations.PrimarySpecific.Config;
 using Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Exceptions;
 
 namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Config
