@@ -5,7 +5,6 @@ using System.Xml;
 
 using Intuit.Jalrato.Foundations.Portability;
 using Intuit.Jalrato.Foundations.Portability.Reflect;
-using Intuit.Jalrato.Foundations.Portability.IO;
 
 using Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Config;
 
