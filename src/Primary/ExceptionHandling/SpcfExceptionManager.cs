@@ -4,14 +4,12 @@ using System.Text;
 
 using Intuit.Jalrato.Foundations.Portability;
 using Intuit.Jalrato.Foundations.Portability.Collections;
-using Intuit.Jalrato.Foundations.Portability.IO;
 using Intuit.Jalrato.Foundations.Primary.Config;
 using Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Config;
 using Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Exceptions;
 using Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Filters;
 using Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Handlers;
 using Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Policies;
-using Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Reaction;
 using Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Config;
 
 namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling

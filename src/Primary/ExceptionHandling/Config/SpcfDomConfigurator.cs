@@ -1,10 +1,8 @@
 using System;
 
-using Intuit.Jalrato.Foundations.PrimarySpecific.Config;
 using Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Config;
 using Intuit.Jalrato.Foundations.Portability;
 using Intuit.Jalrato.Foundations.Portability.Collections;
-using Intuit.Jalrato.Foundations.Portability.IO;
 using Intuit.Jalrato.Foundations.Portability.Reflect;
 using Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Exceptions;
 using Intuit.Jalrato.Foundations.Primary.Logging;

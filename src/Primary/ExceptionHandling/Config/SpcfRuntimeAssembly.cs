@@ -1,4 +1,3 @@
-using Intuit.Jalrato.Foundations.PrimarySpecific.Config;
 using Intuit.Jalrato.Foundations.Portability.Reflect;
 
 namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Config

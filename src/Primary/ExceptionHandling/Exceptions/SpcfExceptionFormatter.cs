@@ -1,11 +1,9 @@
 using System;
 
 using Intuit.Jalrato.Foundations.Portability;
-using Intuit.Jalrato.Foundations.Portability.Extensions;
 using Intuit.Jalrato.Foundations.Portability.Reflect;
 using Intuit.Jalrato.Foundations.Portability.Util;
 using Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Exceptions;
-using Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Util;
 
 namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Exceptions
 {

@@ -1,7 +1,5 @@
 using System;
 using Intuit.Jalrato.Foundations.Portability;
-using Intuit.Jalrato.Foundations.Portability.Environment;
-using Intuit.Jalrato.Foundations.Portability.Locale;
 using Intuit.Jalrato.Foundations.Portability.Util;
 using Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Exceptions;
 using Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Profiling;

@@ -1,6 +1,5 @@
 using System;
 
-using Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Filters;
 using Intuit.Jalrato.Foundations.Portability;
 using Intuit.Jalrato.Foundations.Portability.Collections;
 using Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Exceptions;

@@ -1,9 +1,7 @@
 using System;
 
-using Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Filters;
 using Intuit.Jalrato.Foundations.Portability;
 using Intuit.Jalrato.Foundations.Portability.Collections;
-using Intuit.Jalrato.Foundations.Portability.Extensions;
 using Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Exceptions;
 
 namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Filters

@@ -2,7 +2,6 @@ using System;
 
 using Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling;
 using Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Exceptions;
-using Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Filters;
 using Intuit.Jalrato.Foundations.Portability;
 using Intuit.Jalrato.Foundations.Portability.Collections;
 using Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Exceptions;
