@@ -82,5 +82,16 @@ namespace ExceptionHandling.Tests
             ManagerTests.Install(changed);
             Assert.True(SpcfExceptionManager.HandleException(ex));
         }
+
+        [Fact]
+        public void BeepHandlerBeepsThroughTheStandInAndKeepsItsAction()
+        {
+            SpcfBeepHandler handler = SpcfBeepHandler.CreateInstance();
+            handler.Duration = 5;
+            handler.PostHandlingAction = SpcfPostHandlingAction.NotifySwallow;
+            ManagerTests.Install(handler);
+
+            Assert.False(SpcfExceptionManager.HandleException(new ArgumentException("beep")));
+        }
     }
 }
