@@ -21,9 +21,7 @@ namespace ExceptionHandling.Tests
             filter.OnNoMatch = SpcfFilterDecision.Reject;
             SpcfNotifySwallowHandler handler = SpcfNotifySwallowHandler.CreateInstance();
             handler.AddFilter(filter);
-            SpcfPolicy policy = SpcfPolicy.CreateInstance("Filtered");
-            policy.AddHandler(handler);
-            return policy.HandleException(ex).PostHandlingAction == SpcfPostHandlingAction.NotifySwallow;
+            return HandlerTests.RunPolicy(handler, ex).PostHandlingAction == SpcfPostHandlingAction.NotifySwallow;
         }
 
         [Fact]

@@ -9,7 +9,7 @@ namespace ExceptionHandling.Tests
 {
     public class HandlerTests : StaticStateReset
     {
-        private static SpcfExceptionRecommendation RunPolicy(ISpcfExceptionHandler handler, Exception ex)
+        internal static SpcfExceptionRecommendation RunPolicy(ISpcfExceptionHandler handler, Exception ex)
         {
             SpcfPolicy policy = SpcfPolicy.CreateInstance("Policy");
             policy.AddHandler(handler);
