@@ -38,8 +38,7 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Exceptions
                 return null;
             }
 
-            // ToLower uses the current culture, which can change how some letters compare.
-            string toCheck = source.ToLower();
+            string toCheck = source.ToLowerInvariant();
 
             if (toCheck.Equals("outermost"))
             {

@@ -22,7 +22,7 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Filters{
         /// Case-insensitive; an unknown name returns null and a null argument throws.
         /// </summary>
         public static SpcfFilterDecision Parse(String val) {
-			String val1 = val.ToLower();
+			String val1 = val.ToLowerInvariant();
             if ( val1.Equals("accept")){
                 return Accept;
             } else if ( val1.Equals("reject")){

@@ -42,15 +42,15 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Handlers{
 		    if (source == null){
                 return null;
             }
-            if (source.ToLower().Equals("notifyrethrow")){
+            if (source.ToLowerInvariant().Equals("notifyrethrow")){
                 return NotifyRethrow;
-            } else if (source.ToLower().Equals("suppress")) {
+            } else if (source.ToLowerInvariant().Equals("suppress")) {
                 return Suppress;
-            } else if (source.ToLower().Equals("thrownewexception")){
+            } else if (source.ToLowerInvariant().Equals("thrownewexception")){
                 return ThrowNewException;
-            } else if (source.ToLower().Equals("notifyswallow")) {
+            } else if (source.ToLowerInvariant().Equals("notifyswallow")) {
                 return NotifySwallow;
-            } else if (source.ToLower().Equals("norecommendation")) {
+            } else if (source.ToLowerInvariant().Equals("norecommendation")) {
                 return NoRecommendation;
 		    }
             return null;

@@ -220,14 +220,14 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Config
 
 			// Element "Policy" looks for a method named "AddPolicy" in any letter case; element
 			// names are matched without their "Add" prefix.
-			string methNameToFind = "add" + name.ToLower();
+			string methNameToFind = "add" + name.ToLowerInvariant();
 
 			MethodInfo[] methods = targetType.GetMethods();
 
 			foreach (MethodInfo meth in methods)
 			{
 				if (meth.IsPublic &&
-					(meth.Name.ToLower() == methNameToFind))
+					(meth.Name.ToLowerInvariant() == methNameToFind))
 				{
 					// Overloads with other parameter counts are skipped; the first one-parameter
 					// match in reflection order is used.
@@ -257,7 +257,7 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Config
 				// only return properties that are settable
 				if (prop.CanWrite)
 				{
-          if (prop.Name.ToLower() == name.ToLower())
+          if (prop.Name.ToLowerInvariant() == name.ToLowerInvariant())
 					{
 						return prop;
 					}

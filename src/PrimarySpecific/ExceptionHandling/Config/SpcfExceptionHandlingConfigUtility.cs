@@ -226,7 +226,7 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Config
       }
 
       /// <summary>
-      /// Names starting with "com" lose their first four characters. In every segment but the last,
+      /// Names starting with "com." lose those four characters. In every segment but the last,
       /// each underscore-separated part gets an upper-case first letter, e.g.
       /// "com.foo.bar_baz.Widget" becomes "Foo.Bar_Baz.Widget". Other names come back untrimmed.
       /// </summary>
@@ -238,7 +238,7 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Config
          }
          string trimmedName = name.Trim();
 
-         if (trimmedName.IndexOf("com") != 0)
+         if (!trimmedName.StartsWith("com.", StringComparison.Ordinal))
          {
             return name;
          }

@@ -197,22 +197,23 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Exception
             return mMachineName;
          }
 
-         mMachineName = string.Empty;
+         string machineName = string.Empty;
 
          try
          {
-            mMachineName = Environment.MachineName;
+            machineName = Environment.MachineName;
          }
          catch (System.InvalidOperationException)
          {
-            mMachineName = "PermissionDenied";
+            machineName = "PermissionDenied";
          }
          catch (Exception e)
          {
-            mMachineName = ExtractExceptionMessage(e);
+            machineName = ExtractExceptionMessage(e);
          }
 
-         return mMachineName;
+         mMachineName = machineName;
+         return machineName;
       }
 
       private string GetThreadIdentity()
