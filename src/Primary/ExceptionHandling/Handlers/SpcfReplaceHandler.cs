@@ -33,11 +33,10 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Handlers{
 				
 				// The replacement type must have a public constructor taking one string; the
 				// message is passed to it, null included.
-				string replaceMessage = ReplaceMessage;
-                Object[] parameters = { replaceMessage };
-                Type[] PARAM_TYPES = { typeof(string) };
+                Object[] parameters = { ReplaceMessage };
+                Type[] paramTypes = { typeof(string) };
 				Exception repEx = 
-					(Exception)ReplaceType.CreateInstanceOfEncapsulatedClass(parameters, PARAM_TYPES);
+					(Exception)ReplaceType.CreateInstanceOfEncapsulatedClass(parameters, paramTypes);
 				// The recommendation always asks for the new exception to be thrown, whatever
 				// PostHandlingAction is set.
 				return SpcfExceptionRecommendation.CreateInstance(repEx,SpcfPostHandlingAction.ThrowNewException);

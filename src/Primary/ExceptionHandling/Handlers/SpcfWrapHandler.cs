@@ -17,13 +17,12 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Handlers {
 
 
 		protected SpcfWrapHandler() {
-			new Exception();
 		}
 
 
 
-		public static new SpcfWrapHandler CreateInstance() {
-			return (SpcfWrapHandler) new SpcfWrapHandlerImpl();
+		public static SpcfWrapHandler CreateInstance() {
+			return new SpcfWrapHandlerImpl();
 		}
 
 

@@ -8,7 +8,7 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Policies {
 
 	public class SpcfPolicy : ISpcfPolicy{
 		private String mPolicyName;
-		protected SpcfArrayList<ISpcfExceptionHandler> mHandlers = (SpcfArrayList<ISpcfExceptionHandler>) SpcfFactory.Instance.CreateArrayList<ISpcfExceptionHandler>();
+		protected SpcfArrayList<ISpcfExceptionHandler> mHandlers = SpcfFactory.Instance.CreateArrayList<ISpcfExceptionHandler>();
 
 
 		/// <summary>
