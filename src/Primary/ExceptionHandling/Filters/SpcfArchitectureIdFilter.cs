@@ -39,17 +39,17 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Filters
         /// </summary>
         public virtual bool HasArchitectureId(int val)
         {
-            Boolean bFoundErrorId = false;
+            Boolean bFoundArchitectureId = false;
             for(ISpcfIterator<int> i = mTargetedValues.Iterator ; 
                 i.HasNext() ; )
             {
                 if (i.Next().Equals(val))
                 {
-                    bFoundErrorId = true;
+                    bFoundArchitectureId = true;
                     break;
                 }
             }
-            return bFoundErrorId;
+            return bFoundArchitectureId;
         }
 
         protected override bool DoIsMatch(System.Exception ex)

@@ -22,12 +22,12 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Filters{
         /// Case-insensitive; an unknown name returns null and a null argument throws.
         /// </summary>
         public static SpcfFilterDecision Parse(String val) {
-			String val1 = val.ToLowerInvariant();
-            if ( val1.Equals("accept")){
+			String toCheck = val.ToLowerInvariant();
+            if ( toCheck.Equals("accept")){
                 return Accept;
-            } else if ( val1.Equals("reject")){
+            } else if ( toCheck.Equals("reject")){
                 return Reject;
-            } else if ( val1.Equals("neutral")){
+            } else if ( toCheck.Equals("neutral")){
                 return Neutral;
             }
             return null;

@@ -81,8 +81,7 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Filters{
                 }
                 // A match is any occurrence of the substring; an empty substring matches every
                 // non-empty message, since IndexOf("") returns 0.
-                bool result = (exceptionMessage.IndexOf(filteredMessage) == -1) ? false : true;
-                return result;
+                return exceptionMessage.IndexOf(filteredMessage) != -1;
             }
         }
 

@@ -35,8 +35,7 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Filters{
                 ISpcfException spcfEx = (ISpcfException)ex;
                 // Reference comparison, so a match needs the very same priority instance as the
                 // one configured.
-                bool result = (spcfEx.Priority == mPriority);
-                return result;
+                return spcfEx.Priority == mPriority;
             }
         }
 

@@ -39,10 +39,10 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Filters{
 				}
 				// Both bounds are inclusive: with min Warn and max Error, a Warn or an Error
 				// priority matches. If min exceeds max nothing matches.
-				bool minIsGTEqPriMin = spcfEx.Priority.CompareTo(mPriorityMin) >= 0;
-				bool maxIsLTEProMax = spcfEx.Priority.CompareTo(mPriorityMax) <= 0;
-				if (minIsGTEqPriMin){
-					return maxIsLTEProMax;
+				bool atLeastMin = spcfEx.Priority.CompareTo(mPriorityMin) >= 0;
+				bool atMostMax = spcfEx.Priority.CompareTo(mPriorityMax) <= 0;
+				if (atLeastMin){
+					return atMostMax;
 				}
 				else {
 					return false;
