@@ -13,7 +13,7 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Handlers{
 		/// Public field, so callers can change the filter set without going through AddFilter.
 		/// </summary>
 		public SpcfExceptionFilters mFilters =  SpcfExceptionFilters.CreateInstance();
-		private Exception originalException;
+		private Exception mOriginalException;
 		private SpcfPostHandlingAction mPostHandlingAction = SpcfPostHandlingAction.NoRecommendation;
 		
 		protected SpcfExceptionHandler() {}
@@ -84,10 +84,10 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Handlers{
 		/// <exception cref="SpcfNullReferenceException" />
 		public virtual Exception OriginalException{
             // Only subclasses can read it; it is never set by HandleException itself.
-            protected get { return originalException; }
+            protected get { return mOriginalException; }
 			set{
 				SpcfParamValidator.CheckIsNotNull(value,"ex");
-				originalException = value;
+				mOriginalException = value;
 			}
 		}
 		

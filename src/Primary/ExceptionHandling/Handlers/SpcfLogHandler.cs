@@ -39,7 +39,7 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Handlers{
 				logger.Log(level,message); 			
 				return SpcfExceptionRecommendation.CreateInstance(exception,PostHandlingAction);
 			}
-			catch (Exception t) { throw new SpcfLogFailedException(t); }
+			catch (Exception ex) { throw new SpcfLogFailedException(ex); }
 		}
 		
 		/// <summary>

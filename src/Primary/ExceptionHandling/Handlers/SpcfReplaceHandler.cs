@@ -41,7 +41,7 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Handlers{
 				// PostHandlingAction is set.
 				return SpcfExceptionRecommendation.CreateInstance(repEx,SpcfPostHandlingAction.ThrowNewException);
 			}
-			catch (Exception t) { throw new SpcfReplaceFailedException(t); }
+			catch (Exception ex) { throw new SpcfReplaceFailedException(ex); }
 		}
 
 		/// <summary>

@@ -45,11 +45,11 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Policies {
 
 			ISpcfIterator<SpcfPolicyMapping> itr = mPolicyMappings.Iterator;
 			while (itr.HasNext()) {
-				SpcfPolicyMapping mapItr = itr.Next();
+				SpcfPolicyMapping mapping = itr.Next();
 				// Stored names are never null because Add checks them. The comparison is
 				// String.Equals, which is case-sensitive.
-				if (mapItr.PolicyName.Equals(policyName) ) {
-					return mapItr;
+				if (mapping.PolicyName.Equals(policyName) ) {
+					return mapping;
 				}
 			}
 
@@ -96,9 +96,9 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Policies {
 
 			ISpcfIterator<SpcfPolicyMapping> itr = mPolicyMappings.Iterator;
 			while (itr.HasNext()) {
-				SpcfPolicyMapping mapItr = itr.Next();
-				if (mapItr.ShouldHandle(ex) ) {
-					return mapItr.PolicyName;
+				SpcfPolicyMapping mapping = itr.Next();
+				if (mapping.ShouldHandle(ex) ) {
+					return mapping.PolicyName;
 				}
 			}
 
