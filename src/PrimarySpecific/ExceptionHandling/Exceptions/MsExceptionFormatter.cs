@@ -35,8 +35,8 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Exception
       protected abstract void WriteExceptionType(Type exceptionType);
       protected abstract void WriteMessage(string message);
       protected abstract void WriteSource(string source);
-      protected abstract void WriteTargetMethod(string source);
-      protected abstract void WriteTargetClass(string source);
+      protected abstract void WriteTargetMethod(string targetMethod);
+      protected abstract void WriteTargetClass(string targetClass);
       protected abstract void WriteOperationalIdTrace(string operationalIdTrace);
       protected abstract void WriteLineNumber(string lineNumber);
       protected abstract void WriteHelpLink(string helpLink);
@@ -74,10 +74,10 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Exception
 
                // time stamp
                SpcfCalendar utcNow = SpcfCalendar.Now;
-               String timePackage = SpcfDateFormat.Format(utcNow,
+               String timeStamp = SpcfDateFormat.Format(utcNow,
                                                      SpcfDateEnum.LongFormat,
                                                      SpcfTimeEnum.LongFormat);
-               mAdditionalInfo.Add("TimeStamp", timePackage);
+               mAdditionalInfo.Add("TimeStamp", timeStamp);
 
                mAdditionalInfo.Add("FullName", GetEntryAssembly());
                mAdditionalInfo.Add("AppDomainName", AppDomain.CurrentDomain.FriendlyName);
@@ -138,9 +138,9 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Exception
       /// <summary>
       /// Puts a failure into the output text so one failing lookup does not stop the whole format.
       /// </summary>
-      protected string ExtractExceptionMessage(Exception t)
+      protected string ExtractExceptionMessage(Exception ex)
       {
-         return "<Error: " + t.Message + ">";
+         return "<Error: " + ex.Message + ">";
       }
 
       /// <summary>
@@ -192,9 +192,9 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Exception
       /// </summary>
       private string GetMachineName()
       {
-         if (mMachineName != null)
+         if (sMachineName != null)
          {
-            return mMachineName;
+            return sMachineName;
          }
 
          string machineName = string.Empty;
@@ -212,7 +212,7 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Exception
             machineName = ExtractExceptionMessage(e);
          }
 
-         mMachineName = machineName;
+         sMachineName = machineName;
          return machineName;
       }
 
@@ -310,7 +310,7 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Exception
                                          "InnerCause",
                                          "Exception",
                                          "StackTraceInfo"});
-         mMachineName = null;
+         sMachineName = null;
       }
 
 
@@ -319,6 +319,6 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Exception
       private readonly static ArrayList IgnoredProperties;
       private Exception mException;
       private NameValueCollection mAdditionalInfo;
-      private static string mMachineName;
+      private static string sMachineName;
    }
 }

@@ -49,14 +49,14 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Exception
          Write("Source", source);
       }
 
-      protected override void WriteTargetMethod(string source)
+      protected override void WriteTargetMethod(string targetMethod)
       {
-         Write("TargetMethod", source);
+         Write("TargetMethod", targetMethod);
       }
 
-      protected override void WriteTargetClass(string source)
+      protected override void WriteTargetClass(string targetClass)
       {
-         Write("TargetClass", source);
+         Write("TargetClass", targetClass);
       }
 
       protected override void WriteOperationalIdTrace(string operationalIdTrace)
