@@ -10,6 +10,6 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.TypeConve
       /// Return null to decline so ConvertStringTo asks the next converter; implementations need a
       /// public parameterless constructor.
       /// </summary>
-      object TryConvertFrom(Type sourceType, string sourceValue);
+      object TryConvertFrom(Type destinationType, string sourceValue);
    }
 }

@@ -9,9 +9,9 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.TypeConve
       public SpcfClassConverter()
       {}
 
-      public object TryConvertFrom(Type sourceType, string sourceValue)
+      public object TryConvertFrom(Type destinationType, string sourceValue)
       {
-         if (typeof(SpcfClass).IsAssignableFrom(sourceType) == false)
+         if (typeof(SpcfClass).IsAssignableFrom(destinationType) == false)
          {
             return null;
          }

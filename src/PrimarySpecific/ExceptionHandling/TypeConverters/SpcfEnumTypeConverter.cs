@@ -7,16 +7,16 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.TypeConve
       public SpcfEnumTypeConverter()
       {}
 
-      public object TryConvertFrom(Type sourceType, string sourceValue)
+      public object TryConvertFrom(Type destinationType, string sourceValue)
       {
-         if (sourceType.IsEnum == false)
+         if (destinationType.IsEnum == false)
          {
             return null;
          }
 
          // Matching is case-insensitive. An unknown name throws ArgumentException, which
          // ConvertStringTo does not catch.
-         return Enum.Parse(sourceType, sourceValue, true);
+         return Enum.Parse(destinationType, sourceValue, true);
       }
    }
 }

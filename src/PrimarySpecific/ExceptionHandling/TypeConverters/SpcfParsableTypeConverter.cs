@@ -15,13 +15,13 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.TypeConve
       /// culture given to Invoke only affects argument binding. Exceptions from the method arrive
       /// wrapped in TargetInvocationException.
       /// </summary>
-      public object TryConvertFrom(Type sourceType, string sourceValue)
+      public object TryConvertFrom(Type destinationType, string sourceValue)
       {
          // The converter could be either delegated to a type which
          // has a static Parse(string) method or a ValueOf(string)
 
-         // NOTE : first try to find 'Parse' methodInfo instance corresponding to the 'sourceType'
-         MethodInfo parseInfo = sourceType.GetMethod("Parse",
+         // NOTE : first try to find 'Parse' methodInfo instance corresponding to the 'destinationType'
+         MethodInfo parseInfo = destinationType.GetMethod("Parse",
                                      BindingFlags.Public |
                                      BindingFlags.Static,
                                      null,
@@ -30,8 +30,8 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.TypeConve
 
          if (parseInfo == null)
          {
-            // NOTE : if 'Parse' method not found, then try to find a 'ValueOf' method from the 'sourceType'
-            parseInfo = sourceType.GetMethod("ValueOf",
+            // NOTE : if 'Parse' method not found, then try to find a 'ValueOf' method from the 'destinationType'
+            parseInfo = destinationType.GetMethod("ValueOf",
                                      BindingFlags.Public |
                                      BindingFlags.Static,
                                      null,

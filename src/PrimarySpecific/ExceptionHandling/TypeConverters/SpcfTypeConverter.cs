@@ -7,9 +7,9 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.TypeConve
       public SpcfTypeConverter()
       {}
 
-      public object TryConvertFrom(Type sourceType, string sourceValue)
+      public object TryConvertFrom(Type destinationType, string sourceValue)
       {
-         if (typeof(Type).IsAssignableFrom(sourceType) == false)
+         if (typeof(Type).IsAssignableFrom(destinationType) == false)
          {
             return null;
          }
