@@ -299,16 +299,16 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Config
 		{
       string val = SpcfExceptionHandlingConfigUtility.GetAttribute(element, "Value");
       SpcfParamValidator.CheckIsNotNull(val, "Value");
-      object tmpObj = SpcfExceptionHandlingConfigUtility.ConvertStringTo(destinationType, val);
+      object converted = SpcfExceptionHandlingConfigUtility.ConvertStringTo(destinationType, val);
 
       // Null marks a failed conversion here, so a value that converts to null is reported as an
       // error.
-      if (tmpObj == null)
+      if (converted == null)
       {
         throw new SpcfFailedToConvertValueException(val, element.Name, destinationType);
       }
 
-      return tmpObj;
+      return converted;
 		}
 
     private object ParseType(Type destinationType, XmlElement element, string typeName)
@@ -452,10 +452,10 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Config
 			// try partial assembly name
 			if (ret == null)
 			{
-                string paasemblyName = SpcfExceptionHandlingConfigUtility.GetAttribute(element, "PartialAssemblyName");
-				if ((paasemblyName != null) && (paasemblyName.Length > 0))
+                string partialAssemblyName = SpcfExceptionHandlingConfigUtility.GetAttribute(element, "PartialAssemblyName");
+				if ((partialAssemblyName != null) && (partialAssemblyName.Length > 0))
 				{
-          ret = SpcfExceptionHandlingConfigUtility.GetTypeFromPartialAssemblyName(fullTypeName, paasemblyName);
+          ret = SpcfExceptionHandlingConfigUtility.GetTypeFromPartialAssemblyName(fullTypeName, partialAssemblyName);
 				}
 			}
 

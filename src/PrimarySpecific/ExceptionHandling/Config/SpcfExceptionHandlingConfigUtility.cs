@@ -82,13 +82,13 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Config
          {
             if (field.FieldType == type)
             {
-               SpcfRuntimeAssembly retVal =
+               SpcfRuntimeAssembly runtimeAssembly =
                   (SpcfRuntimeAssembly) field.GetValue(null);
                // Errors from one assembly are swallowed so the search goes on with the next field.
                try
                {
                   Type foundType = GetTypeFromAssemblyFile(typeName,
-                                                          retVal.AssemblyName);
+                                                          runtimeAssembly.AssemblyName);
                   if (foundType != null)
                   {
                      return foundType;
