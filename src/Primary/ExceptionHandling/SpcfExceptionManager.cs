@@ -328,8 +328,7 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling
       /// </summary>
       public static SpcfExceptionManager CreateUnconfiguredInstance()
       {
-        SpcfExceptionManager retVal = new SpcfExceptionManager();
-        return retVal;
+        return new SpcfExceptionManager();
       }
 
       /// <summary>
@@ -394,11 +393,11 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling
             }
           }
         }
-        catch (Exception ite)
+        catch (Exception exc)
         {
           // Returning true from the internal handler means internal exceptions are set to be
           // thrown, so the original exception is rethrown unchanged.
-          if (SpcfInternalExceptionManager.HandleInternalException("A problem occurred while configuring the exception handling system.", ite))
+          if (SpcfInternalExceptionManager.HandleInternalException("A problem occurred while configuring the exception handling system.", exc))
           {
             throw;
           }
@@ -615,8 +614,7 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling
             mgr = CreateUnconfiguredInstance();
           }
 
-          string retVal = mgr.DoFormatException(ex);
-          return retVal;
+          return mgr.DoFormatException(ex);
         }
       }
 
@@ -628,11 +626,9 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling
         SpcfParamValidator.CheckIsNotNull(ex, "ex");
         lock (sLockObject)
         {
-          string retVal = null;
           // The formatter is read through the virtual property, so a subclass can supply another
           // formatter.
-          retVal = ExceptionFormatter.FormatException(ex);
-          return retVal;
+          return ExceptionFormatter.FormatException(ex);
         }
       }
 
