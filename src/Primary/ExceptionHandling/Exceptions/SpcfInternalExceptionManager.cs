@@ -26,7 +26,7 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Exceptions
     /// }
     /// Will be sufficient for almost any case.  Further, by setting SPCFExceptionHandlingThrowInternalExceptions
     /// to true in code or configuration, HandleInternalException will return true for every call.
-    /// Please see the code in SpcfExceptionHandlingManager for another example of how to use this externally.
+    /// Please see the code in SpcfExceptionManager for another example of how to use this externally.
     /// 
     /// This class is thread-safe.
     /// </summary>

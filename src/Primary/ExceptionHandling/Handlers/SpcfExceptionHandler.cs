@@ -27,7 +27,7 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Handlers{
 		}
 
 		/// <summary>
-		/// This method registers an SpcfSpcfExceptionFilter
+		/// This method registers an SpcfExceptionFilter
 		/// </summary>
 		/// <param name="filter">The filter</param>
 		/// <returns>void</returns>
@@ -55,7 +55,7 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Handlers{
 		}
 
 		/// <summary>
-		/// Returns a list of the SpcfSpcfExceptionFilters that are on this handler.
+		/// Returns a list of the SpcfExceptionFilters that are on this handler.
 		/// </summary>
 		/// <returns>The list of registered filters</returns>
 		public virtual ISpcfIterator<ISpcfExceptionFilter> Filters{
