@@ -42,15 +42,16 @@ namespace Intuit.Jalrato.Foundations.Primary.ExceptionHandling.Handlers{
 		    if (source == null){
                 return null;
             }
-            if (source.ToLowerInvariant().Equals("notifyrethrow")){
+            string toCheck = source.ToLowerInvariant();
+            if (toCheck.Equals("notifyrethrow")){
                 return NotifyRethrow;
-            } else if (source.ToLowerInvariant().Equals("suppress")) {
+            } else if (toCheck.Equals("suppress")) {
                 return Suppress;
-            } else if (source.ToLowerInvariant().Equals("thrownewexception")){
+            } else if (toCheck.Equals("thrownewexception")){
                 return ThrowNewException;
-            } else if (source.ToLowerInvariant().Equals("notifyswallow")) {
+            } else if (toCheck.Equals("notifyswallow")) {
                 return NotifySwallow;
-            } else if (source.ToLowerInvariant().Equals("norecommendation")) {
+            } else if (toCheck.Equals("norecommendation")) {
                 return NoRecommendation;
 		    }
             return null;

@@ -251,13 +251,14 @@ namespace Intuit.Jalrato.Foundations.PrimarySpecific.ExceptionHandling.Config
 			Type targetType = target.GetType();
 
 			PropertyInfo[] props = targetType.GetProperties();
+			string nameToFind = name.ToLowerInvariant();
 
 			foreach (PropertyInfo prop in props)
 			{
 				// only return properties that are settable
 				if (prop.CanWrite)
 				{
-          if (prop.Name.ToLowerInvariant() == name.ToLowerInvariant())
+          if (prop.Name.ToLowerInvariant() == nameToFind)
 					{
 						return prop;
 					}
